@@ -1,0 +1,25 @@
+namespace ZenteRen.Verifone
+{
+    using System.Runtime.InteropServices;
+    using global::Verifone.Vim.Api.Common;
+    using global::Verifone.Vim.Api.DeviceRequests.Display;
+
+    public interface IVerifoneDisplayOutput
+    {
+        DeviceType DeviceType { get; set; }
+        string Text { get; set; }
+    }
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class VerifoneDisplayOutput : IVerifoneDisplayOutput
+    {
+        public DeviceType DeviceType { get; set; }
+        public string Text { get; set; }
+
+        public VerifoneDisplayOutput(DisplayOutput display)
+        {
+            DeviceType = display.DeviceType;
+            Text = display.Content?.Text?.PlainText;
+        }
+    }
+}

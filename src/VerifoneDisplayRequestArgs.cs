@@ -1,0 +1,32 @@
+namespace ZenteRen.Verifone
+{
+    using System;
+    using System.Linq;
+    using System.Runtime.InteropServices;
+    using global::Verifone.Vim.Api.DeviceRequests.Display;
+
+    public interface IVerifoneDisplayRequestArgs
+    {
+        string EcrId { get; set; }
+        string TerminalId { get; set; }
+        IVerifoneDisplayOutput[] DisplayOutput { get; set; }
+    }
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class VerifoneDisplayRequestArgs : EventArgs, IVerifoneDisplayRequestArgs
+    {
+        public string EcrId { get; set; }
+        public string TerminalId { get; set; }
+
+        public IVerifoneDisplayOutput[] DisplayOutput { get; set; }
+
+        public VerifoneDisplayRequestArgs(DisplayRequestData requestData)
+        {
+            EcrId = requestData.EcrId;
+            TerminalId = requestData.TerminalId;
+            IVerifoneDisplayOutput[] displayOutput = requestData.DisplayOutput?.Select(o => new VerifoneDisplayOutput(o)).ToArray();
+            if (displayOutput == null) displayOutput = new VerifoneDisplayOutput[0];
+            DisplayOutput = displayOutput;
+        }
+    }
+}

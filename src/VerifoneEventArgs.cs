@@ -1,0 +1,19 @@
+namespace ZenteRen.Verifone
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    public interface IVerifoneEventArgs
+    {
+        string Event { get; set; }
+        string AdditionalMessage { get; set; }
+    }
+
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class VerifoneEventArgs : EventArgs, IVerifoneEventArgs
+    {
+        public string Event { get; set; }
+        public string AdditionalMessage { get; set; }
+    }
+}
