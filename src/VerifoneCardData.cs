@@ -6,14 +6,6 @@ namespace ZenteRen.Verifone
     using global::Verifone.Vim.Api.Common.PaymentInstrumentData;
     using global::Verifone.Vim.Api.Results;
 
-    public interface IVerifoneCardData
-    {
-        int CardCountryCode { get; set; }
-        EntryModeType EntryMode { get; set; }
-        string MaskedPan { get; set; }
-        string PaymentBrand { get; set; }
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneCardData : EventArgs, IVerifoneCardData

@@ -4,11 +4,6 @@ namespace ZenteRen.Verifone
     using global::Verifone.Vim.Api.Common;
     using global::Verifone.Vim.Api.DeviceRequests.Display;
 
-    public interface IVerifoneDisplayOutput
-    {
-        DeviceType DeviceType { get; set; }
-        string Text { get; set; }
-    }
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneDisplayOutput : IVerifoneDisplayOutput

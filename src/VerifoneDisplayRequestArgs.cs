@@ -5,12 +5,6 @@ namespace ZenteRen.Verifone
     using System.Runtime.InteropServices;
     using global::Verifone.Vim.Api.DeviceRequests.Display;
 
-    public interface IVerifoneDisplayRequestArgs
-    {
-        string EcrId { get; set; }
-        string TerminalId { get; set; }
-        IVerifoneDisplayOutput[] DisplayOutput { get; set; }
-    }
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneDisplayRequestArgs : EventArgs, IVerifoneDisplayRequestArgs

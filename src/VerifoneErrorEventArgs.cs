@@ -3,12 +3,6 @@ namespace ZenteRen.Verifone
     using System;
     using System.Runtime.InteropServices;
 
-    public interface IVerifoneErrorEventArgs
-    {
-        string ErrorMessage { get; set; }
-        string ErrorType { get; set; }
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneErrorEventArgs : EventArgs, IVerifoneErrorEventArgs

@@ -3,12 +3,6 @@ namespace ZenteRen.Verifone
     using System;
     using System.Runtime.InteropServices;
 
-    public interface IVerifoneEventArgs
-    {
-        string Event { get; set; }
-        string AdditionalMessage { get; set; }
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneEventArgs : EventArgs, IVerifoneEventArgs

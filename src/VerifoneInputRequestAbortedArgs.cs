@@ -4,12 +4,6 @@ namespace ZenteRen.Verifone
     using System.Runtime.InteropServices;
     using global::Verifone.Vim.Api.DeviceRequests.Input;
 
-    public interface IVerifoneInputRequestAbortedArgs
-    {
-        string EcrId { get; set; }
-        string TerminalId { get; set; }
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneInputRequestAbortedArgs : EventArgs, IVerifoneInputRequestAbortedArgs

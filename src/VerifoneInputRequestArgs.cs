@@ -7,24 +7,6 @@ namespace ZenteRen.Verifone
     using global::Verifone.Vim.Api.Common.SignatureCapture;
     using global::Verifone.Vim.Api.DeviceRequests.Input;
 
-    public interface IVerifoneInputRequestArgs
-    {
-        string EcrId { get; set; }
-        string TerminalId { get; set; }
-        InputRequestType InputType { get; set; }
-        DeviceType DeviceType { get; set; }
-        VerifoneDisplayOutput DisplayOutput { get; set; }
-        int TimeoutInSeconds { get; set; }
-        int MinLength { get; set; }
-        int MaxLength { get; set; }
-        string DefaultInputstring { get; set; }
-
-        void SendInputResponse(string response);
-        void SendInputCancel();
-        void SendInputConfirm(bool confirmOk);
-        void SendInputSignature(byte[] pngSignatureBytes);
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneInputRequestArgs : EventArgs, IVerifoneInputRequestArgs

@@ -5,15 +5,6 @@ namespace ZenteRen.Verifone
     using global::Verifone.Vim.Api.Common;
     using global::Verifone.Vim.Api.Results;
 
-    public interface IVerifoneLoginFailureArgs
-    {
-        string EcrId { get; set; }
-        string TerminalId { get; set; }
-        FailureErrorType Error { get; set; }
-        string AdditionalReason { get; set; }
-
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneLoginFailureArgs : EventArgs, IVerifoneLoginFailureArgs

@@ -5,21 +5,6 @@ namespace ZenteRen.Verifone
     using global::Verifone.Vim.Api.Common;
     using global::Verifone.Vim.Api.Results;
 
-    public interface IVerifoneLoginSuccessArgs
-    {
-        string EcrId { get; set; }
-        string TerminalId { get; set; }
-        string TerminalSerialNumber { get; set; }
-        DateTime Timestamp { get; set; }
-        string TerminalSoftwareManufacturer { get; set; }
-        string TerminalSoftwareName { get; set; }
-        string TerminalSoftwareVersion { get; set; }
-        string TerminalSoftwareCertificationCode { get; set; }
-        TerminalEnvironmentType TerminalEnvironment { get; set; }
-        TerminalCapabilitiesType[] TerminalCapabilities { get; set; }
-        TerminalGlobalStatusType TerminalGlobalStatus { get; set; }
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifoneLoginSuccessArgs : EventArgs, IVerifoneLoginSuccessArgs

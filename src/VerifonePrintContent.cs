@@ -3,13 +3,6 @@ namespace ZenteRen.Verifone
     using System.Runtime.InteropServices;
     using global::Verifone.Vim.Api.DeviceRequests.Print;
 
-    public interface IVerifonePrintContent
-    {
-        PrintFormatType Format { get; set; }
-        string Text { get; set; }
-        int PredefinedText { get; set; }
-    }
-
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     public class VerifonePrintContent : IVerifonePrintContent

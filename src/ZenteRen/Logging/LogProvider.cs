@@ -80,6 +80,11 @@ namespace ZenteRen.Logging
 
 namespace ZenteRen.Logging.LogProviders
 {
+    internal static class TypeExtensions
+    {
+        internal static System.Reflection.Assembly GetAssemblyPortable(this Type type) => type.Assembly;
+    }
+
     internal static class TraceEventTypeValues
     {
         /// <summary>
