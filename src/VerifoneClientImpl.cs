@@ -42,9 +42,9 @@ namespace ZenteRen.Verifone
                 _vim.SetTerminalConnectListener(this);
                 _vim.AddVimListener(this);
 
-                _vim.Initialise();
-
                 _ecrId = departmentNumber + "_" + ecrNumber;
+
+                _vim.Initialise();
             }
             catch (Exception ex)
             {

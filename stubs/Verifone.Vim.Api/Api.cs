@@ -13,7 +13,7 @@ namespace Verifone.Vim.Api
         /// <summary>A VIM with one stand-in terminal, which logs to the config's LogLocation.</summary>
         public static IVim CreateVim(VimConfig config)
         {
-            throw new System.NotImplementedException("the stand-in terminal is not written yet");
+            return new StandInTerminal(config);
         }
     }
 
