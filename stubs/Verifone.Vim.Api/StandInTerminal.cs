@@ -210,7 +210,7 @@ namespace Verifone.Vim.Api
                     }
                     else
                     {
-                        Approve(parameters, listener, serviceId, null);
+                        Approve(parameters, listener, serviceId, AuthenticationMethodType.Pin);
                     }
                 });
             }
@@ -331,7 +331,7 @@ namespace Verifone.Vim.Api
 
         /// <summary>Books an approved purchase or refund, then asks the register to print the
         /// customer receipt; the result carries the receipts that the register did not print.</summary>
-        private void Approve(TransactionParameters parameters, ITransactionResultListener listener, string serviceId, AuthenticationMethodType? method)
+        private void Approve(TransactionParameters parameters, ITransactionResultListener listener, string serviceId, AuthenticationMethodType method)
         {
             var currency = parameters.Currency ?? _config.DefaultCurrency;
             var booking = Book(parameters.TransactionType == TransactionType.REFUND ? TransactionTotalType.Refund : TransactionTotalType.Purchase, parameters.Amount, currency);
