@@ -117,6 +117,7 @@ namespace ZenteRen.Verifone
                     .EcrId(_ecrId)
                     .EcrTransactionId(_lastEcrTransactionId)
                     .Amount(amount + cashback)
+                    .CashbackAmount(cashback)
                     .Currency(CurrencyType.EUR).Build();
 
                 _vimApi.StartTransaction(transactionParameters, this);

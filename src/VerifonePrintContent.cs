@@ -14,7 +14,7 @@ namespace ZenteRen.Verifone
         public VerifonePrintContent(PrintContent printContent)
         {
             Format = printContent.Format ?? 0;
-            Text = printContent.Text.PlainText;
+            Text = printContent.Text?.PlainText;
             PredefinedText = printContent.Predefined?.ReferenceId ?? -1;
         }
     }

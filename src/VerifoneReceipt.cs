@@ -23,7 +23,7 @@ namespace ZenteRen.Verifone
         {
             DocumentType = receipt.DocumentType;
             Format = receipt.Content?.Format ?? ReceiptFormatType.HtmlCss;
-            Text = receipt.Content?.Text.PlainText ?? "";
+            Text = receipt.Content?.Text?.PlainText ?? "";
             IntegratedPrint = receipt.IntegratedPrint ?? false;
             SignatureRequired = receipt.SignatureRequired ?? false;
         }

@@ -73,6 +73,8 @@ namespace Verifone.Vim.Api.Parameters
         public TransactionType TransactionType { get; private set; }
         public TransactionId EcrTransactionId { get; private set; }
         public decimal Amount { get; private set; }
+        /// <summary>The part of the amount that the customer takes in cash.</summary>
+        public decimal CashbackAmount { get; private set; }
         public CurrencyType? Currency { get; private set; }
         public string TerminalId { get; private set; }
         public TransactionId TerminalTransactionId { get; private set; }
@@ -92,6 +94,8 @@ namespace Verifone.Vim.Api.Parameters
             public PurchaseBuilder EcrTransactionId(TransactionId id) { Parameters.EcrTransactionId = id; return this; }
 
             public PurchaseBuilder Currency(CurrencyType currency) { Parameters.Currency = currency; return this; }
+
+            public PurchaseBuilder CashbackAmount(decimal cashback) { Parameters.CashbackAmount = cashback; return this; }
         }
 
         public class RefundBuilder : Builder<RefundBuilder>

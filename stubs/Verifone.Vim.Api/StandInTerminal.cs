@@ -330,13 +330,15 @@ namespace Verifone.Vim.Api
         }
 
         /// <summary>Books an approved purchase or refund, then asks the register to print the
-        /// customer receipt; the result carries the receipts that the register did not print.</summary>
+        /// customer receipt, which names any cashback; the result carries the receipts that the
+        /// register did not print.</summary>
         private void Approve(TransactionParameters parameters, ITransactionResultListener listener, string serviceId, AuthenticationMethodType method)
         {
             var currency = parameters.Currency ?? _config.DefaultCurrency;
             var booking = Book(parameters.TransactionType == TransactionType.REFUND ? TransactionTotalType.Refund : TransactionTotalType.Purchase, parameters.Amount, currency);
-            var text = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2:0.00}\nCard {3}\nTransaction {4}",
-                parameters.TransactionType, currency, parameters.Amount, booking.Instrument.CardData.MaskedPan, booking.TerminalTransactionId.Id);
+            var cashback = parameters.CashbackAmount > 0 ? string.Format(CultureInfo.InvariantCulture, "\nCashback {0} {1:0.00}", currency, parameters.CashbackAmount) : "";
+            var text = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2:0.00}{5}\nCard {3}\nTransaction {4}",
+                parameters.TransactionType, currency, parameters.Amount, booking.Instrument.CardData.MaskedPan, booking.TerminalTransactionId.Id, cashback);
             var signatureRequired = method == AuthenticationMethodType.Signature;
             var customerReceipt = NewReceipt(DocumentType.CustomerReceipt, text, signatureRequired);
             var cashierReceipt = NewReceipt(DocumentType.CashierReceipt, text, signatureRequired);

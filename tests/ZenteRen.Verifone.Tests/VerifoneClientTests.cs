@@ -3,8 +3,10 @@ using System.IO;
 using System.Linq;
 using Verifone.Vim.Api;
 using Verifone.Vim.Api.Common;
+using Verifone.Vim.Api.Common.Receipt;
 using Verifone.Vim.Api.Common.TransactionTotals;
 using Verifone.Vim.Api.DeviceRequests.Input;
+using Verifone.Vim.Api.DeviceRequests.Print;
 using Xunit;
 
 namespace ZenteRen.Verifone.Tests
@@ -85,6 +87,7 @@ namespace ZenteRen.Verifone.Tests
 
             Assert.Equal(TransactionType.PURCHASE, cashback.TransactionType);
             Assert.Equal(25m, cashback.AuthorizedAmount);
+            Assert.Equal("PURCHASE EUR 25.00\nCashback EUR 5.00\nCard 476173******0119\nTransaction 2", cashback.CashierReceipt.Text);
             Assert.Equal("2", cashback.EcrTransactionId.Id);
             Assert.Equal("3", register.Last<VerifoneTransactionSuccessArgs>().EcrTransactionId.Id);
         }
@@ -257,6 +260,18 @@ namespace ZenteRen.Verifone.Tests
             Assert.Equal(DocumentType.CustomerReceipt, notPrinted.CustomerReceipt.DocumentType);
             Assert.Contains("PURCHASE EUR 8.00", notPrinted.CustomerReceipt.Text);
             Assert.Equal(DocumentType.CashierReceipt, notPrinted.CashierReceipt.DocumentType);
+        }
+
+        [Fact]
+        public void PredefinedPrintContentAndAReceiptWithoutTextAreRead()
+        {
+            var predefined = new VerifonePrintRequestArgs(new PrintRequestData { Content = new PrintContent { Predefined = new PredefinedContent { ReferenceId = 7 } } }, null);
+            var receipt = new VerifoneReceipt(new Receipt { DocumentType = DocumentType.CustomerReceipt, Content = new ReceiptContent { Format = ReceiptFormatType.Text } });
+
+            Assert.Equal(7, predefined.Content.PredefinedText);
+            Assert.Null(predefined.Content.Text);
+            Assert.Equal(ReceiptFormatType.Text, receipt.Format);
+            Assert.Equal("", receipt.Text);
         }
 
         [Fact]
