@@ -18,9 +18,7 @@ namespace ZenteRen.Verifone
         {
             EcrId = requestData.EcrId;
             TerminalId = requestData.TerminalId;
-            IVerifoneDisplayOutput[] displayOutput = requestData.DisplayOutput?.Select(o => new VerifoneDisplayOutput(o)).ToArray();
-            if (displayOutput == null) displayOutput = new VerifoneDisplayOutput[0];
-            DisplayOutput = displayOutput;
+            DisplayOutput = requestData.DisplayOutput?.Select(o => new VerifoneDisplayOutput(o)).ToArray() ?? new VerifoneDisplayOutput[0];
         }
     }
 }

@@ -54,11 +54,9 @@ namespace ZenteRen.Verifone
 
         public void SendInputSignature(byte[] pngSignatureBytes)
         {
-            byte[] pngByte = pngSignatureBytes.ToArray();
-
             Signature signature = new Signature.Builder()
                 .ImageFormat(ImageFormatType.PNG)
-                .ImageData(pngByte)
+                .ImageData(pngSignatureBytes.ToArray())
                 .Build();
 
             _inputReceiver.InputSignature(signature);
